@@ -1,0 +1,15 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace CYTETEC
+{
+    internal static class NativeMethods
+    {
+        /// <summary>
+        /// The call fills psfi in place; cbSizeFileInfo gives that structure's size in bytes.
+        /// </summary>
+        [DllImport("shell32.dll")]
+        public static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbSizeFileInfo, uint uFlags);
+
+    }
+}
