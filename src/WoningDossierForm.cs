@@ -701,7 +701,7 @@ namespace CYTETEC
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			System.Resources.ComponentResourceManager resources = new System.Resources.ComponentResourceManager(typeof(WoningDossierForm));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(WoningDossierForm));
 			this.fileListView = new System.Windows.Forms.ListView();
 			this.fileIconImageList = new System.Windows.Forms.ImageList(this.components);
 			this.addFileButton = new System.Windows.Forms.Button();

@@ -1,5 +1,6 @@
 using CYTETEC.Utility;
 using System;
+using System.Configuration;
 
 namespace CYTETEC.BagUpdate
 {
@@ -34,12 +35,12 @@ namespace CYTETEC.BagUpdate
 
         public BagUpdateData()
         {
-            GeoServiceUrl = "https://bag.geodata.example/api/";
-            TokenServiceEndpoint = "https://login.geodata.example/connect/token";
+            GeoServiceUrl = ConfigurationManager.AppSettings["GeoServiceUrl"];
+            TokenServiceEndpoint = ConfigurationManager.AppSettings["TokenServiceEndpoint"];
             VastgoeddataUser = "sync.user@mail.example";
-            VastgoeddataPassword = StringFunctions.GetString("<ENCRYPTED_PASSWORD>", ClassGuid.ToString());
+            VastgoeddataPassword = StringFunctions.GetString(ConfigurationManager.AppSettings["VastgoeddataPassword"], ClassGuid.ToString());
             VastgoeddataId = "<CLIENT_ID>";
-            VastgoeddataSecret = StringFunctions.GetString("<ENCRYPTED_CLIENT_SECRET>", ClassGuid.ToString());
+            VastgoeddataSecret = StringFunctions.GetString(ConfigurationManager.AppSettings["VastgoeddataSecret"], ClassGuid.ToString());
             VastgoeddataScopes = "2dgeoservice";
         }
     }

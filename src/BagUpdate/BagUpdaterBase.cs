@@ -196,8 +196,8 @@ namespace CYTETEC.BagUpdate
 
         private static RestRequest GetRequest(object requestData, ExtensieKoppelwijze extensieKoppelwijze)
         {
-            // The None mode posts to gwb-suggestions/, all other modes post to gwb-query/.
-            var path = extensieKoppelwijze == ExtensieKoppelwijze.None ? @"suggestions" : @"query";
+            // The Geen mode posts to gwb-suggestions/, all other modes post to gwb-query/.
+            var path = extensieKoppelwijze == ExtensieKoppelwijze.Geen ? @"suggestions" : @"query";
             var request = new RestRequest(@"gwb-" + path + @"/", Method.Post);
             request.AddJsonBody(requestData);
             return request;
@@ -360,25 +360,5 @@ namespace CYTETEC.BagUpdate
 
             return string.Join(Environment.NewLine, messages);
         }
-    }
-
-    public enum ExtensieKoppelwijze
-    {
-        /// <summary>
-        /// Alleen postcode en huisnummer naar de service sturen
-        /// </summary>
-        None,
-        /// <summary>
-        /// De extensie van Energie is volgens de noodcoule gelijk aan het huisnummer toevoeging.
-        /// </summary>
-        HouseNumberAddition,
-        /// <summary>
-        /// Alleen als de extentie uit 1 teken bestaat wordt de service aangeroepen.
-        /// </summary>
-        HouseLetter,
-        /// <summary>
-        /// Extensie wordt opgesplitst in huisletter en huisnummertoevoeging.
-        /// </summary>
-        Complete
     }
 }
