@@ -40,6 +40,11 @@ namespace CYTETEC
 
 			if (_Data.GetLogboekData(_objectId, ref logboekDataBindingSource))
 			{
+				// Mono's DataGridView does not follow a new DataSource of its BindingSource, so the
+				// grid is bound again to generate the columns.
+				dataGridView1.DataSource = null;
+				dataGridView1.DataSource = logboekDataBindingSource;
+
 				// Captions are assigned by position. They must match the sixteen columns in the
 				// SELECT of GetLogboekData, in the same order.
 				short i = -1;

@@ -1,0 +1,10 @@
+DELETE FROM ae_logboek;
+DELETE FROM ae_object;
+DELETE FROM ae_project;
+INSERT INTO ae_project (id, projectgegevens_gebouw) VALUES ('aaaaaaaa-0000-0000-0000-000000000001', 'Deelvoorraad Noord');
+INSERT INTO ae_object (id, projectid, objectadresgegevens_vheStrings, objectobject_naamObject, objectadresgegevens_straat, objectadresgegevens_huisnummer, objectadresgegevens_huisletterHuisnummertoevoeging, objectadresgegevens_detailaanduiding, objectadresgegevens_postcode, objectadresgegevens_plaats, objectadresgegevens_complex, objectadresgegevens_wijk, objectadresgegevens_vestiging) VALUES ('bbbbbbbb-0000-0000-0000-000000000001', 'aaaaaaaa-0000-0000-0000-000000000001', 'VHE-001', 'Woning 1', 'Dorpsstraat', 10, 'A', '2', '1234AB', 'Amersfoort', 'Complex 1', 'Centrum', 'Vestiging Oost');
+INSERT INTO ae_object (id, projectid, objectadresgegevens_vheStrings, objectobject_naamObject, objectadresgegevens_straat, objectadresgegevens_huisnummer, objectadresgegevens_huisletterHuisnummertoevoeging, objectadresgegevens_detailaanduiding, objectadresgegevens_postcode, objectadresgegevens_plaats, objectadresgegevens_complex, objectadresgegevens_wijk, objectadresgegevens_vestiging) VALUES ('bbbbbbbb-0000-0000-0000-000000000002', 'aaaaaaaa-0000-0000-0000-000000000001', 'VHE-002', 'Woning 2', 'Kerkweg', 3, '', '', '5678CD', 'Utrecht', 'Complex 2', 'Noord', 'Vestiging West');
+INSERT INTO ae_logboek (objectid, datumtijd, userCode, actieOmschrijving, comment) VALUES ('bbbbbbbb-0000-0000-0000-000000000001', '2026-01-05 09:00:00', 'JAN', 'Object aangemaakt', 'eerste opname');
+INSERT INTO ae_logboek (objectid, datumtijd, userCode, actieOmschrijving, comment) VALUES ('bbbbbbbb-0000-0000-0000-000000000001', '2026-03-12 14:30:00', 'PIET', 'Label berekend', 'label B');
+INSERT INTO ae_logboek (objectid, datumtijd, userCode, actieOmschrijving, comment) VALUES ('bbbbbbbb-0000-0000-0000-000000000001', '2026-02-20 11:15:00', 'JAN', 'Opname gewijzigd', 'dak geisoleerd');
+INSERT INTO ae_logboek (objectid, datumtijd, userCode, actieOmschrijving, comment) VALUES ('bbbbbbbb-0000-0000-0000-000000000002', '2026-04-01 08:00:00', 'KEES', 'Object aangemaakt', 'ander object');
