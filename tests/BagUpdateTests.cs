@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using CYTETEC.BagUpdate;
@@ -52,6 +53,8 @@ namespace CYTETEC.Tests
         [Fact]
         public void Links_the_objects_that_a_pass_finds_and_reports_progress_up_to_100()
         {
+            // As under the form: progress arrives in order through the message loop.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             var koppelaar = new BagIdKoppelaar(Data());
             var voortgang = new List<int>();
             var klaar = false;
