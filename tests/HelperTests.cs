@@ -28,14 +28,16 @@ namespace CYTETEC.Tests
 
     public class IOHelperTests
     {
-        [Fact]
-        public void TryGenerateNewFilename_continues_an_existing_counter_past_names_in_use()
+        [Theory]
+        [InlineData("rapport (3).txt", "rapport (5).txt")]
+        [InlineData("mijn rapport-2 (3).txt", "mijn rapport-2 (4).txt")]
+        public void TryGenerateNewFilename_continues_an_existing_counter_past_names_in_use(string original, string expected)
         {
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             File.WriteAllText(Path.Combine(folder, "rapport (4).txt"), "");
 
-            Assert.True(IOHelper.TryGenerateNewFilename(new FileInfo("rapport (3).txt"), folder, out var name));
-            Assert.Equal(Path.Combine(folder, "rapport (5).txt"), name);
+            Assert.True(IOHelper.TryGenerateNewFilename(new FileInfo(original), folder, out var name));
+            Assert.Equal(Path.Combine(folder, expected), name);
         }
 
         [Fact]

@@ -21,7 +21,7 @@ namespace CYTETEC.Utility
         /// Matches a name that already carries a rename counter, e.g. "rapport (3)" gives name
         /// "rapport" and number 3.
         /// </summary>
-        private static Regex _filenameExpression = new Regex(@"(?<name>\w+)\s\((?<number>\d+)\)",
+        private static Regex _filenameExpression = new Regex(@"^(?<name>.+)\s\((?<number>\d+)\)$",
             RegexOptions.Compiled | RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
         /// <summary>
