@@ -62,9 +62,7 @@ namespace CYTETEC.BagUpdate
 
         private List<GwbQueryResult> SuggestiesVan(Adres adres)
         {
-            return _suggestiesPerSleutel.TryGetValue(adres.Postcode + @";" + adres.Nummer, out var suggesties)
-                ? suggesties
-                : new List<GwbQueryResult>();
+            return _suggestiesPerSleutel[adres.Postcode + @";" + adres.Nummer];
         }
 
         private Adres GeselecteerdAdres
@@ -78,7 +76,6 @@ namespace CYTETEC.BagUpdate
         private void LvAdressenSelectedIndexChanged(object sender, EventArgs e)
         {
             var adres = GeselecteerdAdres;
-            cmbSuggesties.SelectedIndexChanged -= CmbSuggestiesSelectedIndexChanged;
             cmbSuggesties.Items.Clear();
             cmbSuggesties.Enabled = adres != null;
             if (adres != null)
@@ -87,7 +84,6 @@ namespace CYTETEC.BagUpdate
                 cmbSuggesties.Items.AddRange(suggesties.Select(SuggestieTekst).ToArray<object>());
                 cmbSuggesties.SelectedIndex = _keuzes.TryGetValue(adres, out var keuze) ? suggesties.IndexOf(keuze) : -1;
             }
-            cmbSuggesties.SelectedIndexChanged += CmbSuggestiesSelectedIndexChanged;
         }
 
         private void CmbSuggestiesSelectedIndexChanged(object sender, EventArgs e)
