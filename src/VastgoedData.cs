@@ -113,12 +113,14 @@ namespace CYTETEC
 
 			try
 			{
-				var cmd = new OdbcCommand(ls_vGetLogboekData, odbcConn);
-				cmd.Parameters.AddWithValue("@objectId", objectId.ToString());
-				var oda = new OdbcDataAdapter(cmd);
-				var dt = new DataTable {Locale = System.Globalization.CultureInfo.CurrentCulture};
-				oda.Fill(dt);
-				bs.DataSource = dt;
+				using (var cmd = new OdbcCommand(ls_vGetLogboekData, odbcConn))
+				using (var oda = new OdbcDataAdapter(cmd))
+				{
+					cmd.Parameters.AddWithValue("@objectId", objectId.ToString());
+					var dt = new DataTable {Locale = System.Globalization.CultureInfo.CurrentCulture};
+					oda.Fill(dt);
+					bs.DataSource = dt;
+				}
 			}
 			catch
 			{

@@ -255,7 +255,7 @@ namespace CYTETEC
 
 			// enable/disable Remove file button
 			Boolean isItemSelected = (0 < this.fileListView.SelectedItems.Count);
-			this.removeButton.Enabled = (this.allowDeleteItems && 0 != di.GetFiles().Length && isItemSelected);
+			this.removeButton.Enabled = (this.allowDeleteItems && isItemSelected && 0 != di.GetFiles().Length);
 
 			// enable/disable Open file button
 			this.openButton.Enabled = isItemSelected;
@@ -279,6 +279,7 @@ namespace CYTETEC
 			{
 				MessageBox.Show("Map " + this.dossierPath + " bestaat niet. Het programma wordt afgesloten.", string.Empty, MessageBoxButtons.OK);
 				this.Close();
+				return;
 			}
 
 			// Make sure no pictures are in memory, otherwise files cannot be deleted

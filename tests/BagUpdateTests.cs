@@ -131,6 +131,18 @@ namespace CYTETEC.Tests
             Assert.Equal(naKoppelen, File.ReadAllText(_xml));
         }
 
+        [Fact]
+        public void An_address_without_an_Object_in_the_file_does_not_keep_the_others_from_being_written()
+        {
+            new BagIdKoppelaar(Data()).UpdateBagIdsInXml(new[]
+            {
+                new Adres { Id = Guid.NewGuid(), BagVerblijfsobjectId = "1", BagPandId = "2" },
+                new Adres { Id = Guid.Parse("11111111-0000-0000-0000-000000000005"), BagVerblijfsobjectId = "3", BagPandId = "4" },
+            });
+
+            Assert.Equal(new Dictionary<string, string> { ["VHE-005"] = "3/4" }, BagIds());
+        }
+
         [Theory]
         [InlineData("A", "2", "a", "2", true)]
         [InlineData("A", "3", "A", "2", false)]

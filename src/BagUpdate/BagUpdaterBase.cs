@@ -285,7 +285,7 @@ namespace CYTETEC.BagUpdate
                 // Each Object element is found by the text of its Id child.
                 var energieObject =
                     energieObjecten.SelectSingleNode(string.Format("Object[Id = '{0}']", adres.Id));
-                if (energieObject == null) return;
+                if (energieObject == null) continue;
 
                 var bagNrObject = document.CreateElement("BagNrObject");
                 bagNrObject.InnerText = adres.BagVerblijfsobjectId;
