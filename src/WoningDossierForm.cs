@@ -586,7 +586,7 @@ namespace CYTETEC
 			String destinationPath = Path.Combine(this.dossierPath, fileInfo.Name);
 			try
 			{
-				if (this.GetFileDesinationPath(fileInfo, ref destinationPath))
+				if (this.GetFileDestinationPath(fileInfo, ref destinationPath))
 				{
 					// Overwriting is allowed here because any existing file of that name has
 					// already been handled by the user's choice.
@@ -605,7 +605,7 @@ namespace CYTETEC
 		/// Returns false only when the user cancels the duplicate dialog. When no new name can be
 		/// generated it throws, and AddDossierItem reports that as a failed file.
 		/// </summary>
-		private Boolean GetFileDesinationPath(FileInfo fileInfo, ref String destinationPath)
+		private Boolean GetFileDestinationPath(FileInfo fileInfo, ref String destinationPath)
 		{
 			if (File.Exists(destinationPath))
 			{
