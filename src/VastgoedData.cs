@@ -108,7 +108,7 @@ namespace CYTETEC
 		/// </summary>
 		public bool GetLogboekData(Guid objectId, ref BindingSource bs)
 		{
-			bool lb_vGetContaData = true;
+			bool lb_vGetLogboekData = true;
 			string ls_vGetLogboekData = "SELECT L.datumtijd, L.userCode, L.actieOmschrijving, L.comment, PRJ.projectgegevens_gebouw, O.objectadresgegevens_vheStrings, O.objectobject_naamObject, O.objectadresgegevens_straat, O.objectadresgegevens_huisnummer, O.objectadresgegevens_huisletterHuisnummertoevoeging, O.objectadresgegevens_detailaanduiding, O.objectadresgegevens_postcode, O.objectadresgegevens_plaats, O.objectadresgegevens_complex, O.objectadresgegevens_wijk, O.objectadresgegevens_vestiging FROM ae_logboek AS L INNER JOIN ae_object AS O ON O.id = L.objectid INNER JOIN ae_project AS PRJ ON O.projectid = PRJ.id WHERE L.objectid = ? ORDER BY L.datumtijd DESC";
 
 			try
@@ -124,10 +124,10 @@ namespace CYTETEC
 			}
 			catch
 			{
-				lb_vGetContaData = false;
+				lb_vGetLogboekData = false;
 			}
 
-			return lb_vGetContaData;
+			return lb_vGetLogboekData;
 		}
 
 	}
