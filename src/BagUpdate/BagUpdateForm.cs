@@ -97,15 +97,9 @@ namespace CYTETEC.BagUpdate
 
         private void BtnOkClick(object sender, EventArgs e)
         {
-            // The chosen ids are set as KoppelBagIdsAanAdressen does: the residence id and the
-            // first pand id.
             foreach (var keuze in _keuzes)
             {
-                keuze.Key.BagVerblijfsobjectId = keuze.Value.BagResidenceId;
-                if (keuze.Value.BagHouseIds.Count > 0)
-                {
-                    keuze.Key.BagPandId = keuze.Value.BagHouseIds[0];
-                }
+                BagUpdaterBase.KoppelBagIdsAanAdres(keuze.Key, keuze.Value);
             }
 
             try

@@ -234,12 +234,20 @@ namespace CYTETEC.BagUpdate
                 var match = results.FirstOrDefault(result => Equals(result, adres));
                 if (match != null)
                 {
-                    adres.BagVerblijfsobjectId = match.BagResidenceId;
-                    if (match.BagHouseIds.Count > 0)
-                    {
-                        adres.BagPandId = match.BagHouseIds[0];
-                    }
+                    KoppelBagIdsAanAdres(adres, match);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Sets the residence id and the first pand id of the result on the address.
+        /// </summary>
+        internal static void KoppelBagIdsAanAdres(Adres adres, GwbQueryResult match)
+        {
+            adres.BagVerblijfsobjectId = match.BagResidenceId;
+            if (match.BagHouseIds.Count > 0)
+            {
+                adres.BagPandId = match.BagHouseIds[0];
             }
         }
 
